@@ -118,6 +118,7 @@ public static class Host {
 		foreach (GameObject origin in Origins ()) {
 			origin.transform.position = new Vector3 (0f, 1.6f, 0f);
 		}
+		// The player starts looking at none of them.
 		Act ("look");
 		if (Loaded != null) {
 			Loaded ();

@@ -243,10 +243,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public static class Time {
-		public static float time { get { return (float)Engine.time; } }
-	}
-
 	public static class Application {
 		/// <summary>
 		/// Ends the current scene: no more updates or coroutines run in it, and the host builds the
