@@ -86,7 +86,7 @@ namespace UnityEngine {
 		public void SendMessage(string methodName){
 			bool received = false;
 			foreach (MonoBehaviour script in components.OfType<MonoBehaviour> ().ToList ()) {
-				MethodInfo method = script.GetType ().GetMethod (methodName, MonoBehaviour.Any, null, Type.EmptyTypes, null);
+				MethodInfo method = script.Method (methodName);
 				if (method == null) {
 					continue;
 				}
@@ -144,11 +144,17 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		internal const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal bool started;
 
+		/// <summary>
+		/// The script's method of that name with no parameters, private ones too, or null.
+		/// </summary>
+		internal MethodInfo Method(string methodName){
+			return GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		}
+
 		internal void Call(string methodName){
-			MethodInfo method = GetType ().GetMethod (methodName, Any, null, Type.EmptyTypes, null);
+			MethodInfo method = Method (methodName);
 			if (method != null) {
 				method.Invoke (this, null);
 			}
