@@ -71,7 +71,7 @@ public class HouseScareElements : MonoBehaviour {
             {
                 StartCoroutine(RoomEffects());
                 // Disabled after starting the coroutine so the drop fires once;
-                // didntlookatblooddrop also checks DeadBodyOnBed so the two paths don't both run.
+                // didntlookatblooddrop also checks this collider so the two paths don't both run.
                 hit.transform.gameObject.GetComponent<BoxCollider>().enabled = false;
             }
 
@@ -96,8 +96,9 @@ public class HouseScareElements : MonoBehaviour {
 
             if (hit.transform.name == "witch" && CameraPathAnimator.abc == true)
             {
-                // The witch's collider is never disabled here, so each frame of gaze starts
-                // another movewitch until she is hidden or the path resumes after 3.14 seconds.
+                // Disabling the witch's collider keeps each further frame of gaze from starting
+                // another movewitch.
+                hit.transform.gameObject.GetComponent<BoxCollider>().enabled = false;
                 StartCoroutine(movewitch());
             }
 
@@ -192,9 +193,9 @@ public class HouseScareElements : MonoBehaviour {
     IEnumerator didntlookatblooddrop()
     {
         yield return new WaitForSeconds(7);
-        // DeadBodyOnBed still active means RoomEffects has not run, so the same sequence is played
-        // here without gaze.
-        if (CameraPathAnimator.abc == true && DeadBodyOnBed.activeSelf == true)
+        // DeadBodyOnBed still active and the drop's collider still on mean RoomEffects has not run
+        // or started, so the same sequence is played here without gaze.
+        if (CameraPathAnimator.abc == true && DeadBodyOnBed.activeSelf == true && BloodDrop.GetComponent<BoxCollider>().enabled == true)
         {
             BloodDrop.GetComponent<BoxCollider>().enabled = false;
             DeadBodyOnBed.SetActive(false);

@@ -122,7 +122,7 @@ public class ScareElements : MonoBehaviour {
 		// speed. At speed 1.5 a 3 s clip finishes after 2 s, so the 2 s wait lines up with its end
 		// only for that length.
 		yield return new WaitForSeconds (flashlightAndHand.GetComponent<Animation> ().GetClip ("torchanim").length - 1f);
-		flashlightAndHand.GetComponent<Animation>()["torchanim"].speed = 0.75f;
+		flashlightAndHand.GetComponent<Animation>()["walkhands"].speed = 0.75f;
 		flashlightAndHand.GetComponent<Animation>().Play("walkhands");
 		torchSpotlight.SetActive (true);
 		thunderOnentrance.enabled = false;

@@ -179,7 +179,10 @@ public class JobTests {
 	public void J8_WitchAndCandleArea(){
 		HouseScareElements scene = Level1 ();
 		scene.witchMain.gameObject.SetActive (true);
-		Play ("stopAtPaintings", "look witch", "wait 0.05", "look", "wait 3.2");
+		Play ("stopAtPaintings", "look witch", "wait 1.5");
+		// A held gaze starts the witch scene once, so her spotlight stays back on.
+		Assert.True (scene.paintingSpotLight.activeSelf);
+		Play ("look", "wait 1.7");
 		Assert.True (scene.witch.gameObject.activeSelf && scene.corridorAtCandleArea.gameObject.activeSelf && !CameraPathAnimator.abc);
 		Assert.Equal (1.8f, scene.footstepsound.pitch);
 		Assert.Equal (1.4f, scene.heatbeat.pitch);
