@@ -168,7 +168,7 @@ public class ScareElements : MonoBehaviour {
 	/// The cat scare holds the path for 1 s, then restores listener gain and scale, which
 	/// ShakeGrave had changed to -10 dB and 100.
 	/// </summary>
-	IEnumerator GrvaeCatJump(){
+	IEnumerator GraveCatJump(){
 		ScareCat.SetActive (true);
 		heartbeat.enabled = true;
 		yield return new WaitForSeconds (1f);
@@ -187,7 +187,7 @@ public class ScareElements : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Turns the listener down and widens its world scale while the grave shakes; GrvaeCatJump
+	/// Turns the listener down and widens its world scale while the grave shakes; GraveCatJump
 	/// later restores both.
 	/// </summary>
 	IEnumerator ShakeGrave(){
@@ -261,7 +261,7 @@ public class ScareElements : MonoBehaviour {
 			}
 
 			if (hit.transform.name == "GraveCat" && CameraPathAnimator.abc) {
-				StartCoroutine (GrvaeCatJump ());
+				StartCoroutine (GraveCatJump ());
 
 			}
 			if (hit.transform.name == "WellBats" && CameraPathAnimator.abc) {
