@@ -176,10 +176,10 @@ public class HouseScareElements : MonoBehaviour {
     /// <summary>
     /// Each candle ghost reveals the next one after 1.5 s, chaining 1 to 4.
     /// </summary>
-    IEnumerator ghostincandlearea(GameObject ghostname)
+    IEnumerator ghostincandlearea(GameObject ghost)
     {
         yield return new WaitForSeconds(1.5f);
-        ghostname.SetActive(true);
+        ghost.SetActive(true);
     }
 
     public void StopCameraAnimation()
