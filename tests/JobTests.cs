@@ -41,7 +41,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J1_InstructionsAndPlayButtonStartTheRide(){
+	public void InstructionsAndPlayButtonStartTheRide(){
 		ScareElements scene = Level0 ();
 		Play ("closeInstructionPanel");
 		Assert.False (scene.InstructionCamera.activeSelf || scene.InstructionCanvas.activeSelf);
@@ -61,7 +61,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J2_RideAndWalk(){
+	public void RideAndWalk(){
 		ScareElements scene = Level0 ();
 		Play ("JeepGo", "playerInjeep");
 		Assert.True (scene.JeepPath2.activeSelf && scene.cameraPath3.activeSelf && scene.JeepPath.activeSelf);
@@ -92,7 +92,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J3_GraveyardScares(){
+	public void GraveyardScares(){
 		ScareElements scene = Level0 ();
 		GvrAudioListener listener = scene.gvrsoundlistener.GetComponent<GvrAudioListener> ();
 		Play ("SwingsSound", "StopCameraAnimation", "look swingsrightside", "wait 0.1");
@@ -120,7 +120,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J4_MansionDoorLoadsLevel1(){
+	public void MansionDoorLoadsLevel1(){
 		ScareElements scene = Level0 ();
 		Play ("opendoor", "wait 1.05");
 		Assert.True (scene.door.enabled);
@@ -131,7 +131,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J5_CorridorGhost(){
+	public void CorridorGhost(){
 		HouseScareElements scene = Level1 ();
 		Play ("ShowGhostInCollidor", "look GhostInCorridor", "wait 0.05");
 		Assert.True (scene.GhostInCollidorSound.enabled && scene.GhostInCorridorDuplicate.activeSelf);
@@ -144,7 +144,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J6_BloodDrop(){
+	public void BloodDrop(){
 		HouseScareElements scene = Level1 ();
 		Play ("StopCameraAnimation", "look RoofBloodDrop", "wait 0.6", "look");
 		Assert.False (scene.DeadBodyOnBed.activeSelf);
@@ -159,7 +159,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J7_RockingChairWhisperGhostsAndHangingWitch(){
+	public void RockingChairWhisperGhostsAndHangingWitch(){
 		HouseScareElements scene = Level1 ();
 		Play ("StopRockingChair", "wait 7.55");
 		Assert.False (scene.rockingChair.bools ["chairMove"]);
@@ -176,7 +176,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J8_WitchAndCandleArea(){
+	public void WitchAndCandleArea(){
 		HouseScareElements scene = Level1 ();
 		scene.witchMain.gameObject.SetActive (true);
 		Play ("stopAtPaintings", "look witch", "wait 1.5");
@@ -197,7 +197,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J9_HouseEvents(){
+	public void HouseEvents(){
 		HouseScareElements scene = Level1 ();
 		Play ("makegirlwallk", "doorknockInCorridor", "BirdBreaksWindow", "DropBall", "HitBall", "dropChandelier", "wait 1.05");
 		Assert.Equal (new[] { "girlWalk" }, scene.GirlOnStairs.triggers);
@@ -220,7 +220,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J10_EndingAndReplayStartStraightIntoTheRide(){
+	public void EndingAndReplayStartStraightIntoTheRide(){
 		HouseScareElements scene = Level1 ();
 		Play ("endofstory");
 		Assert.Same (scene.heartbeatconstant, scene.heatbeat.clip);
